@@ -1,0 +1,33 @@
+#!/usr/bin/env bash
+# Starts the service at http://127.0.0.1:$PORT/wsvc.asmx (PORT defaults to 8080): fastcgi-mono-server4
+# serving src/ (built into src/bin/) behind nginx. "./start.sh stop" stops them again.
+set -e
+here=$(cd "$(dirname "$0")" && pwd)
+run=${RUN_DIR:-/tmp/wsvc-run}
+port=${PORT:-8080}
+fastcgi_port=${FASTCGI_PORT:-9000}
+
+stop() {
+    for pidfile in "$run"/*.pid; do
+        [ -f "$pidfile" ] && kill "$(cat "$pidfile")" 2>/dev/null || true
+        rm -f "$pidfile"
+    done
+}
+
+stop
+[ "$1" = stop ] && exit 0
+
+mkdir -p "$run"
+[ -f "$here/src/bin/wsvc.dll" ] || dotnet build "$here/src" -nologo -v q
+sed -e "s|@RUN@|$run|g; s|@PORT@|$port|; s|@ROOT@|$here/src|; s|@FASTCGI_PORT@|$fastcgi_port|" "$here/nginx.conf" > "$run/nginx.conf"
+MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/:"$here/src" --socket=tcp:127.0.0.1:"$fastcgi_port" \
+    > "$run/fastcgi.log" 2>&1 &
+echo $! > "$run/fastcgi.pid"
+nginx -p "$run" -e "$run/nginx-error.log" -c "$run/nginx.conf"
+
+for i in $(seq 1 120); do
+    curl -sf -o /dev/null "http://127.0.0.1:$port/wsvc.asmx?wsdl" && { echo "serving http://127.0.0.1:$port/wsvc.asmx"; exit 0; }
+    sleep 1
+done
+echo "the service did not answer; see $run/*.log" >&2
+exit 1
