@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the service at http://127.0.0.1:$PORT/wsvc.asmx (PORT defaults to 8080): fastcgi-mono-server4
-# serving src/ (built into src/bin/) behind nginx. "./start.sh stop" stops them again.
+# serving src/ (built into src/bin/) behind nginx, and the SQL Server stand-in (stubs/sqlserver.py) on
+# 127.0.0.1:$TDS_PORT (default 14330, as the data map names it). "./start.sh stop" stops them again.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
 run=${RUN_DIR:-/tmp/wsvc-run}
@@ -18,6 +19,8 @@ stop
 [ "$1" = stop ] && exit 0
 
 mkdir -p "$run"
+nohup python3 "$here/stubs/sqlserver.py" > "$run/sqlserver.log" 2>&1 &
+echo $! > "$run/sqlserver.pid"
 [ -f "$here/src/bin/wsvc.dll" ] || dotnet build "$here/src" -nologo -v q
 sed -e "s|@RUN@|$run|g; s|@PORT@|$port|; s|@ROOT@|$here/src|; s|@FASTCGI_PORT@|$fastcgi_port|" "$here/nginx.conf" > "$run/nginx.conf"
 MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/:"$here/src" --socket=tcp:127.0.0.1:"$fastcgi_port" \
