@@ -10,8 +10,11 @@ fastcgi_port=${FASTCGI_PORT:-9000}
 
 stop() {
     for pidfile in "$run"/*.pid; do
-        [ -f "$pidfile" ] && kill "$(cat "$pidfile")" 2>/dev/null || true
+        [ -f "$pidfile" ] || continue
+        pid=$(cat "$pidfile")
         rm -f "$pidfile"
+        kill "$pid" 2>/dev/null || continue
+        while kill -0 "$pid" 2>/dev/null; do sleep 0.2; done
     done
 }
 
