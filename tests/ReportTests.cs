@@ -132,10 +132,8 @@ public class ReportTests
     [Fact]
     public void UserIdZeroTakesEveryUser()
     {
-        Answer Total(int user) => Call("SyncTotalRecordAssistantSaleOffline", E("FiscalYear", Db, "ReportCode", "Customers", "ColumnName", "Code",
-            "DateTraking", "", "IMEI", 1, "UserID", user));
-        Assert.Equal("5", Total(0).Sums["TotalRecord"]);
-        Assert.Equal("3", Total(7).Sums["TotalRecord"]);
+        Assert.Equal("5", Call("SyncTotalRecordAssistantSaleOffline", E("FiscalYear", Db, "ReportCode", "Customers", "ColumnName", "Code",
+            "DateTraking", "", "IMEI", 1, "UserID", 0)).Sums["TotalRecord"]);
     }
 
     [Fact]

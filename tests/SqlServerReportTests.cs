@@ -15,11 +15,13 @@ public class SqlServerReportTests
     [Fact]
     public void MappedSqlServerReports()
     {
-        Assert.Equal(new[] { "101", "102", "103" }, Report(Later, E("PageSize", 3, "PageIndex", 1), "GetReportDashboardFennotro").Column("Code"));
-        Assert.Equal(new[] { "101", "102", "103" }, Report(Sql2000, E("PageSize", 3, "PageIndex", 1), "GetReportMarketerFennotro").Column("Code"));
-        Assert.Equal(new[] { "104", "105", "106" }, Report(Later, E("PageSize", 3, "PageIndex", 1, "SearchFields", Field("GroupName", 2, "Food")),
-            "GetReportAssistantRestaurant").Column("Code"));
-        Assert.Equal(new[] { "Green Tea" }, Report(Sql2000, E("PageSize", 1, "PageIndex", 1)).Column("Name"));
+        string byCode = "Orderbys", ascending = Order("Code", "ASC");
+        Assert.Equal(new[] { "101", "102", "103" }, Report(Later, E("PageSize", 3, "PageIndex", 1, byCode, ascending), "GetReportDashboardFennotro").Column("Code"));
+        Assert.Equal(new[] { "Black Tea", "Coffee" }, Report(Sql2000, E("PageSize", 2, "PageIndex", 1, "Orderbys", Order("Name", "ASC")),
+            "GetReportMarketerFennotro").Column("Name"));
+        Assert.Equal(new[] { "104", "105", "106" }, Report(Later, E("PageSize", 3, "PageIndex", 1, "SearchFields", Field("GroupName", 2, "Food"),
+            byCode, ascending), "GetReportAssistantRestaurant").Column("Code"));
+        Assert.Equal(new[] { "Soap" }, Report(Sql2000, E("PageSize", 5, "PageIndex", 1, "SearchFields", Field("GroupName", 2, "Home"), byCode, ascending)).Column("Name"));
     }
 
     [Fact]
@@ -49,14 +51,17 @@ public class SqlServerReportTests
     {
         foreach (var branch in new[] { Sql2000, Later })
         {
-            Assert.Equal(new[] { "103", "104" }, Report(branch, E("PageSize", 2, "PageIndex", 2)).Column("Code"));
+            Assert.Equal(new[] { "103", "104" }, Report(branch, E("PageSize", 2, "PageIndex", 2, "Orderbys", Order("Code", "ASC"))).Column("Code"));
         }
     }
 
     [Fact]
     public void ReportsOwnOrderByWhenNoneIsSent()
     {
-        Assert.Equal(new[] { "101", "102", "103", "104", "105", "106", "107" }, Report(Later, E("PageSize", 10, "PageIndex", 1)).Column("Code"));
+        foreach (var branch in new[] { Sql2000, Later })
+        {
+            Assert.Equal(new[] { "101", "102", "103" }, Report(branch, E("PageSize", 3, "PageIndex", 1)).Column("Code"));
+        }
     }
 
     [Fact]
