@@ -452,8 +452,9 @@ namespace ServiceReference1
         {
             foreach (clsColumnTotalOperation total in totals ?? new List<clsColumnTotalOperation>())
             {
-                var values = rows.Where(r => total._ColumnName == "*" || !table.Columns.Contains(total._ColumnName) || !IsNull(r[total._ColumnName]))
-                    .Select(r => table.Columns.Contains(total._ColumnName) ? r[total._ColumnName] : null).ToList();
+                bool hasColumn = table.Columns.Contains(total._ColumnName);
+                var values = rows.Select(r => hasColumn ? r[total._ColumnName] : null)
+                    .Where(v => total._ColumnName == "*" || !hasColumn || !IsNull(v)).ToList();
                 switch (total._ColumnTotalOperation)
                 {
                     case EnColumnTotalOperation.Count: total._Value = values.Count.ToString(CultureInfo.InvariantCulture); break;
