@@ -15,13 +15,13 @@ public class SqlServerReportTests
     [Fact]
     public void MappedSqlServerReports()
     {
-        string byCode = "Orderbys", ascending = Order("Code", "ASC");
-        Assert.Equal(new[] { "101", "102", "103" }, Report(Later, E("PageSize", 3, "PageIndex", 1, byCode, ascending), "GetReportDashboardFennotro").Column("Code"));
+        var byCode = E("Orderbys", Order("Code", "ASC"));
+        Assert.Equal(new[] { "101", "102", "103" }, Report(Later, E("PageSize", 3, "PageIndex", 1) + byCode, "GetReportDashboardFennotro").Column("Code"));
         Assert.Equal(new[] { "Black Tea", "Coffee" }, Report(Sql2000, E("PageSize", 2, "PageIndex", 1, "Orderbys", Order("Name", "ASC")),
             "GetReportMarketerFennotro").Column("Name"));
-        Assert.Equal(new[] { "104", "105", "106" }, Report(Later, E("PageSize", 3, "PageIndex", 1, "SearchFields", Field("GroupName", 2, "Food"),
-            byCode, ascending), "GetReportAssistantRestaurant").Column("Code"));
-        Assert.Equal(new[] { "Soap" }, Report(Sql2000, E("PageSize", 5, "PageIndex", 1, "SearchFields", Field("GroupName", 2, "Home"), byCode, ascending)).Column("Name"));
+        Assert.Equal(new[] { "104", "105", "106" }, Report(Later, E("PageSize", 3, "PageIndex", 1, "SearchFields", Field("GroupName", 2, "Food")) + byCode,
+            "GetReportAssistantRestaurant").Column("Code"));
+        Assert.Equal(new[] { "Soap" }, Report(Sql2000, E("PageSize", 5, "PageIndex", 1, "SearchFields", Field("GroupName", 2, "Home")) + byCode).Column("Name"));
     }
 
     [Fact]
