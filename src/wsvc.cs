@@ -2780,7 +2780,7 @@ public class wsvc : System.Web.Services.WebService
             ListMessage.Add(new ViewMessage { ExpMessage = "MarketerCode", Message = MarketerCode });
             ListMessage.Add(new ViewMessage { ExpMessage = "DateReg", Message = pay.DateReg });
             ListMessage.Add(new ViewMessage { ExpMessage = "Price", Message = pay.Price.ToString() });
-            ListMessage.Add(new ViewMessage { ExpMessage = "Description", Message = pay.Description.ToString() });
+            ListMessage.Add(new ViewMessage { ExpMessage = "Description", Message = pay.Description });
 
             res = new ViewResult { Result = Result.Saved, ListMessage = ListMessage, Number = Result.Order_No };
         }

@@ -58,6 +58,8 @@ public class SaveTests
         Assert.Single(Stored("Pays", "OrderID", id));
         Assert.Single(Stored("Cheques", "OrderID", id));
         Assert.True(Call("SendPayMarketerFennotro", E("FiscalYearID", Db, "MarketerCode", 11, "pay", Pay(id))).Result);
+        var bare = Call("SendPayMarketerFennotro", E("FiscalYearID", Db, "MarketerCode", 11, "pay", Pay(id).Replace("<Description>cash</Description>", "")));
+        Assert.True(bare.Result && bare.Number > 0);
         Assert.True(Call("SendChequeMarketerFennotro", E("FiscalYearID", Db, "MarketerCode", 11, "cheque", Cheque(id))).Result);
     }
 
