@@ -1292,7 +1292,11 @@ public class wsvc : System.Web.Services.WebService
         if (CheckDataMapLoaded())
         {
             var _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
-            if (_SyncReport.TypeConnect == localhost.EnTypeConnect.SQLServer)
+            if (_SyncReport == null)
+            {
+                retVal = new ViewResult();
+            }
+            else if (_SyncReport.TypeConnect == localhost.EnTypeConnect.SQLServer)
             {
                 retVal = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             }
@@ -1357,7 +1361,11 @@ public class wsvc : System.Web.Services.WebService
         if (CheckDataMapLoaded())
         {
             var _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
-            if (_SyncReport.TypeConnect == localhost.EnTypeConnect.SQLServer)
+            if (_SyncReport == null)
+            {
+                retVal = new ViewResult();
+            }
+            else if (_SyncReport.TypeConnect == localhost.EnTypeConnect.SQLServer)
             {
                 retVal = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             }
@@ -1422,7 +1430,11 @@ public class wsvc : System.Web.Services.WebService
         if (CheckDataMapLoaded())
         {
             var _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
-            if (_SyncReport.TypeConnect == localhost.EnTypeConnect.SQLServer)
+            if (_SyncReport == null)
+            {
+                retVal = new ViewResult();
+            }
+            else if (_SyncReport.TypeConnect == localhost.EnTypeConnect.SQLServer)
             {
                 retVal = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
             }
@@ -1505,7 +1517,7 @@ public class wsvc : System.Web.Services.WebService
                     {
                         PayID = p.PayID,
                         OrderID = Guid.Parse(p.OrderID),
-                        CustomerCode = Int64.Parse(order.CustomerCode),
+                        CustomerCode = customer_code,
                         MarketerCode = 0,
                         DateReg = p.DateReg,
                         PayType = p.PayType,
@@ -1525,7 +1537,7 @@ public class wsvc : System.Web.Services.WebService
                     {
                         ChequeID = ck.ChequeID,
                         OrderID = Guid.Parse(ck.OrderID),
-                        CustomerCode = (decimal)Int64.Parse(order.CustomerCode),
+                        CustomerCode = (decimal)customer_code,
                         MarketerCode = 0,
                         DateReg = ck.DateReg,
                         ChequeDate = ck.ChequeDate,
@@ -1964,7 +1976,7 @@ public class wsvc : System.Web.Services.WebService
 
             factor = new ServiceReference1.clsOrders
             {
-                customerRecordID = (Guid)order.CustomerRecordID,
+                customerRecordID = order.CustomerRecordID ?? Guid.Empty,
                 _RecordID = order.OrderID,
                 customerCode = Int64.Parse(order.CustomerCode),
                 customerName = "",
@@ -2775,12 +2787,15 @@ public class wsvc : System.Web.Services.WebService
             {
                 ListMessage.Add(new ViewMessage { ExpMessage = Item.ExpMessagek__BackingField, Message = Item.Messagek__BackingField });
             }
-            ListMessage.Add(new ViewMessage { ExpMessage = "PayID", Message = pay.PayID.ToString() });
-            ListMessage.Add(new ViewMessage { ExpMessage = "CustomerCode", Message = pay.CustomerCode });
-            ListMessage.Add(new ViewMessage { ExpMessage = "MarketerCode", Message = MarketerCode });
-            ListMessage.Add(new ViewMessage { ExpMessage = "DateReg", Message = pay.DateReg });
-            ListMessage.Add(new ViewMessage { ExpMessage = "Price", Message = pay.Price.ToString() });
-            ListMessage.Add(new ViewMessage { ExpMessage = "Description", Message = pay.Description });
+            if (pay != null)
+            {
+                ListMessage.Add(new ViewMessage { ExpMessage = "PayID", Message = pay.PayID.ToString() });
+                ListMessage.Add(new ViewMessage { ExpMessage = "CustomerCode", Message = pay.CustomerCode });
+                ListMessage.Add(new ViewMessage { ExpMessage = "MarketerCode", Message = MarketerCode });
+                ListMessage.Add(new ViewMessage { ExpMessage = "DateReg", Message = pay.DateReg });
+                ListMessage.Add(new ViewMessage { ExpMessage = "Price", Message = pay.Price.ToString() });
+                ListMessage.Add(new ViewMessage { ExpMessage = "Description", Message = pay.Description });
+            }
 
             res = new ViewResult { Result = Result.Saved, ListMessage = ListMessage, Number = Result.Order_No };
         }
@@ -2869,7 +2884,7 @@ public class wsvc : System.Web.Services.WebService
                 }
                 else
                 {
-                    ListOperator.Add("(" + GetEnOperatorSQL(item.ColumnName, item.Operation, item.ColumnValues.First().ToString(), ListParameter) + ")");
+                    ListOperator.Add("(" + GetEnOperatorSQL(item.ColumnName, item.Operation, item.ColumnValues.Select(v => v.ToString()).FirstOrDefault(), ListParameter) + ")");
                 }
             }
         }

@@ -60,6 +60,7 @@ public class SaveTests
         Assert.True(Call("SendPayMarketerFennotro", E("FiscalYearID", Db, "MarketerCode", 11, "pay", Pay(id))).Result);
         var bare = Call("SendPayMarketerFennotro", E("FiscalYearID", Db, "MarketerCode", 11, "pay", Pay(id).Replace("<Description>cash</Description>", "")));
         Assert.True(bare.Result && bare.Number > 0);
+        Assert.DoesNotContain("خطا در ذخیره اطلاعات سفارش سرویس نرم افزار امین", Call("SendPayMarketerFennotro", E("FiscalYearID", Db, "MarketerCode", 11)).Messages);
         Assert.True(Call("SendChequeMarketerFennotro", E("FiscalYearID", Db, "MarketerCode", 11, "cheque", Cheque(id))).Result);
     }
 

@@ -32,6 +32,12 @@ public class SqlServerReportTests
     }
 
     [Fact]
+    public void IsNotNullSearchWithNoValues()
+    {
+        Assert.Equal(7, Report(Later, E("PageSize", 10, "PageIndex", 1, "SearchFields", Field("GroupName", 9))).Rows.Count);
+    }
+
+    [Fact]
     public void LikeSearch()
     {
         Assert.Equal(new[] { "101", "102" }, Report(Sql2000, E("PageSize", 10, "PageIndex", 1, "SearchFields", Field("Name", 0, "Tea"))).Column("Code"));
