@@ -2,7 +2,7 @@ using Xunit;
 using static Soap;
 
 /// <summary>
-/// Jobs 1-7: fiscal years, the field apps' tables and syncs, and the data map's service reports, from the Tasks stand-in's data.
+/// Fiscal years, the field apps' tables and syncs, and the data map's service reports, from the Tasks stand-in's data.
 /// </summary>
 public class ReportTests
 {

@@ -2,7 +2,7 @@ using Xunit;
 using static Soap;
 
 /// <summary>
-/// Jobs 9-15: the field apps' saves, stored by the Tasks stand-in and read back through a report call.
+/// The field apps' saves, stored by the Tasks stand-in and read back through a report call.
 /// </summary>
 public class SaveTests
 {

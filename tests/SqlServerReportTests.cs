@@ -2,7 +2,7 @@ using Xunit;
 using static Soap;
 
 /// <summary>
-/// Job 8: the data map's SQL Server reports, run by wsvc itself on the SQL Server stand-in's Products table.
+/// The data map's SQL Server reports, run by wsvc itself on the SQL Server stand-in's Products table.
 /// </summary>
 public class SqlServerReportTests
 {

@@ -2,7 +2,7 @@ using Xunit;
 using static Soap;
 
 /// <summary>
-/// Jobs 16-17: a marketer's invoice and voucher lines past the tracking numbers that the app holds.
+/// A marketer's invoice and voucher lines past the tracking numbers that the app holds.
 /// </summary>
 public class SyncLineTests
 {
