@@ -32,14 +32,13 @@ public class wsvc : System.Web.Services.WebService
         {
             if (task.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string salmaliCheck = salmali;
-                task.ResetConstractor("SEC00001", "", salmaliCheck);
+                task.ResetConstractor("SEC00001", "", salmali);
                 MemoryStream ParameterOut = null;
 
                 List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage = null;
 
                 var Result = task.GetDashboardReport(ref ParameterOut, ref _ListViewDashboardMessage,
-                    ref ArrColumnTotalOperation, salmaliCheck, strReportCode, ArrSearchField,
+                    ref ArrColumnTotalOperation, salmali, strReportCode, ArrSearchField,
 
                     ArrclsOrderby, PageSize, PageIndex,
                     PageIndex == 1 ? ServiceReference1.EnSumData.WithCalculateRecCount : ServiceReference1.EnSumData.ResultOnly);
@@ -76,7 +75,6 @@ public class wsvc : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var Fault = task.State;
             var _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار امین" });
             retVal = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -93,14 +91,13 @@ public class wsvc : System.Web.Services.WebService
         {
             if (task.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string salmaliCheck = salmali;
-                task.ResetConstractor("SEC00001", "", salmaliCheck);
+                task.ResetConstractor("SEC00001", "", salmali);
                 MemoryStream ParameterOut = null;
 
                 List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage = null;
 
                 var Result = task.GetVisitorReport(ref ParameterOut, ref _ListViewDashboardMessage,
-                    ref ArrColumnTotalOperation, salmaliCheck, strReportCode, ArrSearchField,
+                    ref ArrColumnTotalOperation, salmali, strReportCode, ArrSearchField,
                     ArrclsOrderby, PageSize, PageIndex,
                     PageIndex == 1 ? ServiceReference1.EnSumData.WithCalculateRecCount : ServiceReference1.EnSumData.ResultOnly);
 
@@ -136,7 +133,6 @@ public class wsvc : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var Fault = task.State;
             var _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار امین" });
             retVal = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -153,14 +149,13 @@ public class wsvc : System.Web.Services.WebService
         {
             if (task.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string salmaliCheck = salmali;
-                task.ResetConstractor("SEC00001", "", salmaliCheck);
+                task.ResetConstractor("SEC00001", "", salmali);
                 MemoryStream ParameterOut = null;
 
                 List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage = null;
 
                 var Result = task.GetSaleAssistantReport(ref ParameterOut, ref _ListViewDashboardMessage,
-                    ref ArrColumnTotalOperation, salmaliCheck, strReportCode, ArrSearchField,
+                    ref ArrColumnTotalOperation, salmali, strReportCode, ArrSearchField,
                     ArrclsOrderby, PageSize, PageIndex,
                     PageIndex == 1 ? ServiceReference1.EnSumData.WithCalculateRecCount : ServiceReference1.EnSumData.ResultOnly, IMEI);
 
@@ -204,7 +199,6 @@ public class wsvc : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var Fault = task.State;
             var _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار امین" });
             retVal = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -221,14 +215,13 @@ public class wsvc : System.Web.Services.WebService
         {
             if (task.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string salmaliCheck = salmali;
-                task.ResetConstractor("SEC00001", "", salmaliCheck);
+                task.ResetConstractor("SEC00001", "", salmali);
                 MemoryStream ParameterOut = null;
 
                 List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage = null;
 
                 var Result = task.GetRestaurantAssistantReport(ref ParameterOut, ref _ListViewDashboardMessage,
-                    ref ArrColumnTotalOperation, salmaliCheck, strReportCode, ArrSearchField,
+                    ref ArrColumnTotalOperation, salmali, strReportCode, ArrSearchField,
                     ArrclsOrderby, PageSize, PageIndex,
                     PageIndex == 1 ? ServiceReference1.EnSumData.WithCalculateRecCount : ServiceReference1.EnSumData.ResultOnly, IMEI);
 
@@ -264,7 +257,6 @@ public class wsvc : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var Fault = task.State;
             var _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار امین" });
             retVal = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -281,14 +273,13 @@ public class wsvc : System.Web.Services.WebService
         {
             if (task.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string salmaliCheck = salmali;
-                task.ResetConstractor("SEC00001", "", salmaliCheck);
+                task.ResetConstractor("SEC00001", "", salmali);
                 MemoryStream ParameterOut = null;
 
                 List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage = null;
 
                 var Result = task.GetGPSReport(ref ParameterOut, ref _ListViewDashboardMessage,
-                    ref ArrColumnTotalOperation, salmaliCheck, strReportCode, ArrSearchField,
+                    ref ArrColumnTotalOperation, salmali, strReportCode, ArrSearchField,
                     ArrclsOrderby, PageSize, PageIndex,
                     PageIndex == 1 ? ServiceReference1.EnSumData.WithCalculateRecCount : ServiceReference1.EnSumData.ResultOnly);
 
@@ -324,7 +315,6 @@ public class wsvc : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var Fault = task.State;
             var _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار امین" });
             retVal = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -342,8 +332,7 @@ public class wsvc : System.Web.Services.WebService
         {
             if (task.State != System.ServiceModel.CommunicationState.Faulted)
             {
-                string _FiscalYear = FiscalYear;
-                task.ResetConstractor("SEC00001", "", _FiscalYear);
+                task.ResetConstractor("SEC00001", "", FiscalYear);
 
                 List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
 
@@ -369,7 +358,6 @@ public class wsvc : System.Web.Services.WebService
         }
         catch (Exception ex)
         {
-            var Fault = task.State;
             var _ListMessage = new List<ViewMessage>();
             _ListMessage.Add(new ViewMessage { ExpMessage = ex.Message, Message = "خطا در برقراری ارتباط با سرویس نرم افزار امین" });
             retVal = new ViewResult { Result = false, ListMessage = _ListMessage, Data = null };
@@ -1455,8 +1443,7 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
 
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
 
@@ -1587,8 +1574,8 @@ public class wsvc : System.Web.Services.WebService
             }
 
             factor.lstOrdersItem = ListOrderItem;
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
-            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, _FiscalYearID, IMEI);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
+            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
@@ -1614,11 +1601,8 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
-            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders { };
-
-            factor = new ServiceReference1.clsOrders();
+            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders();
             factor.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             factor._ListCheque = new List<ServiceReference1.clsViewCheque>();
             factor._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -1641,8 +1625,8 @@ public class wsvc : System.Web.Services.WebService
                 });
             }
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
-            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, _FiscalYearID, IMEI);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
+            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
@@ -1667,11 +1651,8 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
-            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders { };
-
-            factor = new ServiceReference1.clsOrders();
+            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders();
             factor.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             factor._ListCheque = new List<ServiceReference1.clsViewCheque>();
             factor._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -1694,8 +1675,8 @@ public class wsvc : System.Web.Services.WebService
                 });
             }
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
-            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, _FiscalYearID, IMEI);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
+            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
 
             var ListMessage = new List<ViewMessage>();
@@ -1721,11 +1702,8 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
-            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders { };
-
-            factor = new ServiceReference1.clsOrders();
+            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders();
             factor.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             factor._ListCheque = new List<ServiceReference1.clsViewCheque>();
             factor._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -1754,8 +1732,8 @@ public class wsvc : System.Web.Services.WebService
                 factor._ListOrdersDoc.Add(VocherDoc);
             }
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
-            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, _FiscalYearID, IMEI);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
+            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
 
             var ListMessage = new List<ViewMessage>();
@@ -1970,11 +1948,8 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
-            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders { };
-
-            factor = new ServiceReference1.clsOrders
+            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders
             {
                 customerRecordID = order.CustomerRecordID ?? Guid.Empty,
                 _RecordID = order.OrderID,
@@ -2088,8 +2063,8 @@ public class wsvc : System.Web.Services.WebService
             factor.lstOrdersItem = ListOrderItem;
             factor.ListViewOrdersPointk__BackingField = new List<ServiceReference1.clsViewOrdersPoint>();
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
-            ServiceReference1.clsOrderOut Result = task.SaveVisitorFactor(out _ListViewDashboardMessage, factor, _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
+            ServiceReference1.clsOrderOut Result = task.SaveVisitorFactor(out _ListViewDashboardMessage, factor, FiscalYearID);
 
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
@@ -2113,9 +2088,8 @@ public class wsvc : System.Web.Services.WebService
 
         try
         {
-            string _FiscalYearID = FiscalYearID;
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
             List<ServiceReference1.clsViewMarketerPoint> Points = new List<ServiceReference1.clsViewMarketerPoint>();
             if (gpsPoints != null)
@@ -2135,7 +2109,7 @@ public class wsvc : System.Web.Services.WebService
                 }
             }
 
-            bool Result = task.SaveVisitorPoint(out _ListViewDashboardMessage, Points, _FiscalYearID);
+            bool Result = task.SaveVisitorPoint(out _ListViewDashboardMessage, Points, FiscalYearID);
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
             {
@@ -2160,9 +2134,8 @@ public class wsvc : System.Web.Services.WebService
 
         try
         {
-            string _FiscalYearID = FiscalYearID;
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
             List<ServiceReference1.clsViewAccountDetail> accounts = new List<ServiceReference1.clsViewAccountDetail>();
             if (accountDetails != null)
@@ -2203,7 +2176,7 @@ public class wsvc : System.Web.Services.WebService
                 }
             }
 
-            bool Result = task.SaveSaleAccountDetail(out _ListViewDashboardMessage, accounts, _FiscalYearID);
+            bool Result = task.SaveSaleAccountDetail(out _ListViewDashboardMessage, accounts, FiscalYearID);
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
             {
@@ -2227,9 +2200,8 @@ public class wsvc : System.Web.Services.WebService
 
         try
         {
-            string _FiscalYearID = FiscalYearID;
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
             List<ServiceReference1.clsViewAccountDetail> accounts = new List<ServiceReference1.clsViewAccountDetail>();
             if (accountDetails != null)
@@ -2270,7 +2242,7 @@ public class wsvc : System.Web.Services.WebService
                 }
             }
 
-            bool Result = task.SaveVisitorAccountDetail(out _ListViewDashboardMessage, accounts, _FiscalYearID);
+            bool Result = task.SaveVisitorAccountDetail(out _ListViewDashboardMessage, accounts, FiscalYearID);
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
             {
@@ -2294,9 +2266,8 @@ public class wsvc : System.Web.Services.WebService
 
         try
         {
-            string _FiscalYearID = FiscalYearID;
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
             List<ServiceReference1.clsViewSaveVisitVisitor> visits = new List<ServiceReference1.clsViewSaveVisitVisitor>();
             if (VisitMarketers != null)
@@ -2315,7 +2286,7 @@ public class wsvc : System.Web.Services.WebService
                 }
             }
 
-            bool Result = task.SaveVisitorVisitVisitor(out _ListViewDashboardMessage, visits, _FiscalYearID);
+            bool Result = task.SaveVisitorVisitVisitor(out _ListViewDashboardMessage, visits, FiscalYearID);
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
             {
@@ -2339,9 +2310,8 @@ public class wsvc : System.Web.Services.WebService
 
         try
         {
-            string _FiscalYearID = FiscalYearID;
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
             List<ServiceReference1.clsViewMarketerPoint> Points = new List<ServiceReference1.clsViewMarketerPoint>();
             if (gpsPoints != null)
@@ -2361,7 +2331,7 @@ public class wsvc : System.Web.Services.WebService
                 }
             }
 
-            bool Result = task.saveGPSPoint(out _ListViewDashboardMessage, Points, _FiscalYearID);
+            bool Result = task.saveGPSPoint(out _ListViewDashboardMessage, Points, FiscalYearID);
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
             {
@@ -2427,7 +2397,6 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
 
             int customer_code = 0;
@@ -2486,9 +2455,9 @@ public class wsvc : System.Web.Services.WebService
                 });
             }
             factor.lstOrdersItem = ListOrderItem;
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
             factor.iDUserr = UserID;
-            ServiceReference1.clsOrderOut Result = task.SaveRestaurantAssistantFactor(out _ListViewDashboardMessage, factor, _FiscalYearID, IMEI);
+            ServiceReference1.clsOrderOut Result = task.SaveRestaurantAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
@@ -2515,7 +2484,6 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
 
             int customer_code = 0;
@@ -2576,9 +2544,9 @@ public class wsvc : System.Web.Services.WebService
                 });
             }
             factor.lstOrdersItem = ListOrderItem;
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
             factor.iDUserr = UserID;
-            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, _FiscalYearID, IMEI);
+            ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
@@ -2612,7 +2580,6 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYear;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage = null;
             List<ServiceReference1.WCFserviceclsCodeTraking> _ListCodeTraking = new List<ServiceReference1.WCFserviceclsCodeTraking>();
             if (ParameterTracks != null)
@@ -2639,9 +2606,9 @@ public class wsvc : System.Web.Services.WebService
             });
 
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYear);
             task.GetFactorItemsForVisitorAssistant(ref Factors, ref _ListViewDashboardMessage, Int64.Parse(MarketerCode), _ListCodeTraking,
-                _FiscalYearID, PageIndex, PageSize, ref ArrclsColumnTotalOperations);
+                FiscalYear, PageIndex, PageSize, ref ArrclsColumnTotalOperations);
 
             Factors.Seek(0, SeekOrigin.Begin);
             var DataTableResult = new DataTable("DataTableResult");
@@ -2688,7 +2655,6 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYear;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage = null;
             List<ServiceReference1.WCFserviceclsCodeTraking> _ListCodeTraking = new List<ServiceReference1.WCFserviceclsCodeTraking>();
             if (ParameterTracks != null)
@@ -2714,9 +2680,9 @@ public class wsvc : System.Web.Services.WebService
                 _ColumnTotalOperation = ServiceReference1.EnColumnTotalOperation.Count
             });
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYear);
             task.GetVisitorReportSanad(ref Vouchers, ref _ListViewDashboardMessage, Int64.Parse(MarketerCode), _ListCodeTraking,
-                _FiscalYearID, PageIndex, PageSize, ref ArrclsColumnTotalOperations);
+                FiscalYear, PageIndex, PageSize, ref ArrclsColumnTotalOperations);
 
             Vouchers.Seek(0, SeekOrigin.Begin);
             var DataTableResult = new DataTable("DataTableResult");
@@ -2757,11 +2723,8 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
-            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders { };
-
-            factor = new ServiceReference1.clsOrders();
+            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders();
             factor.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             factor._ListCheque = new List<ServiceReference1.clsViewCheque>();
             factor._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -2779,8 +2742,8 @@ public class wsvc : System.Web.Services.WebService
                 });
             }
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
-            ServiceReference1.clsOrderOut Result = task.SaveVisitorFactor(out _ListViewDashboardMessage, factor, _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
+            ServiceReference1.clsOrderOut Result = task.SaveVisitorFactor(out _ListViewDashboardMessage, factor, FiscalYearID);
 
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
@@ -2815,11 +2778,8 @@ public class wsvc : System.Web.Services.WebService
         try
         {
             ServiceReference1.TasksClient task = new ServiceReference1.TasksClient();
-            string _FiscalYearID = FiscalYearID;
             List<ServiceReference1.ViewDashboardMessage> _ListViewDashboardMessage;
-            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders { };
-
-            factor = new ServiceReference1.clsOrders();
+            ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders();
             factor.lstOrdersItem = new List<ServiceReference1.clsOrdersItem>();
             factor._ListCheque = new List<ServiceReference1.clsViewCheque>();
             factor._ListPay = new List<ServiceReference1.clsViewPay>();
@@ -2841,8 +2801,8 @@ public class wsvc : System.Web.Services.WebService
                 });
             }
 
-            task.ResetConstractor("SEC00001", "", _FiscalYearID);
-            ServiceReference1.clsOrderOut Result = task.SaveVisitorFactor(out _ListViewDashboardMessage, factor, _FiscalYearID);
+            task.ResetConstractor("SEC00001", "", FiscalYearID);
+            ServiceReference1.clsOrderOut Result = task.SaveVisitorFactor(out _ListViewDashboardMessage, factor, FiscalYearID);
 
             var ListMessage = new List<ViewMessage>();
             foreach (ServiceReference1.ViewDashboardMessage Item in _ListViewDashboardMessage)
