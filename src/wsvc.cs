@@ -491,7 +491,7 @@ public class wsvc : System.Web.Services.WebService
             }
         }
 
-        var ArrclsColumnTotalOperations = new List<ServiceReference1.clsColumnTotalOperation>(); ;
+        var ArrclsColumnTotalOperations = new List<ServiceReference1.clsColumnTotalOperation>();
         return ReportAssistantSale(FiscalYear, ReportCode, ListSearchFields, ListOrderby, PageSize, PageIndex, ArrclsColumnTotalOperations, IMEI);
     }
 
@@ -1524,7 +1524,7 @@ public class wsvc : System.Web.Services.WebService
                     {
                         ChequeID = ck.ChequeID,
                         OrderID = Guid.Parse(ck.OrderID),
-                        CustomerCode = (decimal)customer_code,
+                        CustomerCode = customer_code,
                         MarketerCode = 0,
                         DateReg = ck.DateReg,
                         ChequeDate = ck.ChequeDate,
@@ -2014,7 +2014,7 @@ public class wsvc : System.Web.Services.WebService
                     {
                         ChequeID = ck.ChequeID,
                         OrderID = Guid.Parse(ck.OrderID),
-                        CustomerCode = (decimal)Int64.Parse(order.CustomerCode),
+                        CustomerCode = Int64.Parse(order.CustomerCode),
                         MarketerCode = Int64.Parse(MarketerCode),
                         DateReg = ck.DateReg,
                         ChequeDate = ck.ChequeDate,
@@ -2422,7 +2422,6 @@ public class wsvc : System.Web.Services.WebService
             factor.miz = TableNumber;
             factor.isEdit = IsEdit;
             factor.operationCode = OperationCode;
-            factor.operationCode = OperationCode;
             factor.ZoneNamek__BackingField = string.Empty;
 
             var ListOrderItem = new List<ServiceReference1.clsOrdersItem>();
@@ -2456,7 +2455,6 @@ public class wsvc : System.Web.Services.WebService
             }
             factor.lstOrdersItem = ListOrderItem;
             task.ResetConstractor("SEC00001", "", FiscalYearID);
-            factor.iDUserr = UserID;
             ServiceReference1.clsOrderOut Result = task.SaveRestaurantAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
             var ListMessage = new List<ViewMessage>();
@@ -2491,7 +2489,7 @@ public class wsvc : System.Web.Services.WebService
             ServiceReference1.clsOrders factor = new ServiceReference1.clsOrders
             {
                 _RecordID = order.OrderID,
-                customerCode = (Int64)customer_code,
+                customerCode = customer_code,
                 customerName = "",
                 printManual = order.PrintManual,
                 factor_No = FactorNO,
@@ -2545,7 +2543,6 @@ public class wsvc : System.Web.Services.WebService
             }
             factor.lstOrdersItem = ListOrderItem;
             task.ResetConstractor("SEC00001", "", FiscalYearID);
-            factor.iDUserr = UserID;
             ServiceReference1.clsOrderOut Result = task.SaveSaleAssistantFactor(out _ListViewDashboardMessage, factor, FiscalYearID, IMEI);
 
             var ListMessage = new List<ViewMessage>();
@@ -3090,7 +3087,7 @@ public class wsvc : System.Web.Services.WebService
             _ServerValidate = (localhost.ServerValidate)Encription.CreateDecriptFile(PathDataMap, typeof(localhost.ServerValidate), 123456);
         }
 
-        return _ServerValidate == null ? false : true;
+        return _ServerValidate != null;
     }
 
 
