@@ -1208,7 +1208,7 @@ public class wsvc : System.Web.Services.WebService
 
             if (CheckDataMapLoaded())
             {
-                var _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
+                var _SyncReport = GetSyncReport(CustomerBranchID, ReportID);
                 if (_SyncReport.TypeConnect == localhost.EnTypeConnect.SQLServer)
                 {
                     retVal = GetResultSqlConnection(_SyncReport, CustomerBranchID, FiscalYear, Year, _SyncReport.ReportCode, PageSize, PageIndex, SearchFields, Orderbys);
@@ -1279,7 +1279,7 @@ public class wsvc : System.Web.Services.WebService
         ViewResult retVal = null;
         if (CheckDataMapLoaded())
         {
-            var _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
+            var _SyncReport = GetSyncReport(CustomerBranchID, ReportID);
             if (_SyncReport == null)
             {
                 retVal = new ViewResult();
@@ -1348,7 +1348,7 @@ public class wsvc : System.Web.Services.WebService
         ViewResult retVal = null;
         if (CheckDataMapLoaded())
         {
-            var _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
+            var _SyncReport = GetSyncReport(CustomerBranchID, ReportID);
             if (_SyncReport == null)
             {
                 retVal = new ViewResult();
@@ -1417,7 +1417,7 @@ public class wsvc : System.Web.Services.WebService
         ViewResult retVal = null;
         if (CheckDataMapLoaded())
         {
-            var _SyncReport = GetSyncRport(CustomerBranchID, ReportID);
+            var _SyncReport = GetSyncReport(CustomerBranchID, ReportID);
             if (_SyncReport == null)
             {
                 retVal = new ViewResult();
@@ -1710,16 +1710,16 @@ public class wsvc : System.Web.Services.WebService
             factor._ListOrdersDoc = new List<ServiceReference1.clsOrdersDoc>();
             if (vouchers != null)
             {
-                ServiceReference1.clsOrdersDoc VocherDoc = new ServiceReference1.clsOrdersDoc();
+                ServiceReference1.clsOrdersDoc VoucherDoc = new ServiceReference1.clsOrdersDoc();
                 foreach (ClassVoucher Item in vouchers)
                 {
-                    VocherDoc._date = Item.Date;
-                    VocherDoc._docNo = Item.VoucherNo;
-                    if (VocherDoc._ListOrdersDocItem == null)
+                    VoucherDoc._date = Item.Date;
+                    VoucherDoc._docNo = Item.VoucherNo;
+                    if (VoucherDoc._ListOrdersDocItem == null)
                     {
-                        VocherDoc._ListOrdersDocItem = new List<ServiceReference1.clsOrdersDocItem>();
+                        VoucherDoc._ListOrdersDocItem = new List<ServiceReference1.clsOrdersDocItem>();
                     }
-                    VocherDoc._ListOrdersDocItem.Add(new ServiceReference1.clsOrdersDocItem()
+                    VoucherDoc._ListOrdersDocItem.Add(new ServiceReference1.clsOrdersDocItem()
                     {
                         _radif = Item.VoucherIndex,
                         _RecordID = Item.RecordID,
@@ -1729,7 +1729,7 @@ public class wsvc : System.Web.Services.WebService
                         _bestan = Item.Creditor
                     });
                 }
-                factor._ListOrdersDoc.Add(VocherDoc);
+                factor._ListOrdersDoc.Add(VoucherDoc);
             }
 
             task.ResetConstractor("SEC00001", "", FiscalYearID);
@@ -2140,20 +2140,20 @@ public class wsvc : System.Web.Services.WebService
             List<ServiceReference1.clsViewAccountDetail> accounts = new List<ServiceReference1.clsViewAccountDetail>();
             if (accountDetails != null)
             {
-                foreach (ClassAccountDetail gp in accountDetails)
+                foreach (ClassAccountDetail account in accountDetails)
                 {
                     accounts.Add(new ServiceReference1.clsViewAccountDetail()
                     {
-                        _RecordID = gp.RecordID,
-                        _onvan = gp.CustomerName,
+                        _RecordID = account.RecordID,
+                        _onvan = account.CustomerName,
                         _codeMeli = string.Empty,
                         _Email = string.Empty,
                         webSitek__BackingField = string.Empty,
                         _Postcode = string.Empty,
-                        _Address = gp.Address,
+                        _Address = account.Address,
                         _CityCode = string.Empty,
-                        _Phone = gp.Phone,
-                        _Mobile = gp.Mobile,
+                        _Phone = account.Phone,
+                        _Mobile = account.Mobile,
                         ID_Level1k__BackingField = 0,
                         Bairn1BirthDatek__BackingField = string.Empty,
                         Bairn2BirthDatek__BackingField = string.Empty,
@@ -2206,20 +2206,20 @@ public class wsvc : System.Web.Services.WebService
             List<ServiceReference1.clsViewAccountDetail> accounts = new List<ServiceReference1.clsViewAccountDetail>();
             if (accountDetails != null)
             {
-                foreach (ClassAccountDetail gp in accountDetails)
+                foreach (ClassAccountDetail account in accountDetails)
                 {
                     accounts.Add(new ServiceReference1.clsViewAccountDetail()
                     {
-                        _RecordID = gp.RecordID,
-                        _onvan = gp.CustomerName,
+                        _RecordID = account.RecordID,
+                        _onvan = account.CustomerName,
                         _codeMeli = string.Empty,
                         _Email = string.Empty,
                         webSitek__BackingField = string.Empty,
                         _Postcode = string.Empty,
-                        _Address = gp.Address,
+                        _Address = account.Address,
                         _CityCode = string.Empty,
-                        _Phone = gp.Phone,
-                        _Mobile = gp.Mobile,
+                        _Phone = account.Phone,
+                        _Mobile = account.Mobile,
                         ID_Level1k__BackingField = Int64.Parse(MarketerCode),
                         Bairn1BirthDatek__BackingField = string.Empty,
                         Bairn2BirthDatek__BackingField = string.Empty,
@@ -2272,16 +2272,16 @@ public class wsvc : System.Web.Services.WebService
             List<ServiceReference1.clsViewSaveVisitVisitor> visits = new List<ServiceReference1.clsViewSaveVisitVisitor>();
             if (VisitMarketers != null)
             {
-                foreach (ClassVisitMarketer gp in VisitMarketers)
+                foreach (ClassVisitMarketer visit in VisitMarketers)
                 {
                     visits.Add(new ServiceReference1.clsViewSaveVisitVisitor()
                     {
-                        VisitDatek__BackingField = gp.VisitDate,
-                        VisitTimek__BackingField = gp.VisitTime,
+                        VisitDatek__BackingField = visit.VisitDate,
+                        VisitTimek__BackingField = visit.VisitTime,
                         IDLevelAfloatk__BackingField = Int64.Parse(MarketerCode),
-                        CodeHesabk__BackingField = gp.CustomerCode,
-                        Ssharh_RecordIDk__BackingField = gp.VisitDescriptionRecordID,
-                        Descriptionk__BackingField = gp.Description
+                        CodeHesabk__BackingField = visit.CustomerCode,
+                        Ssharh_RecordIDk__BackingField = visit.VisitDescriptionRecordID,
+                        Descriptionk__BackingField = visit.Description
                     });
                 }
             }
@@ -2507,10 +2507,10 @@ public class wsvc : System.Web.Services.WebService
             var ListOrderItem = new List<ServiceReference1.clsOrdersItem>();
             foreach (ClassOrderItem Item in orderItems)
             {
-                List<ServiceReference1.clsSerial> ListSerils = new List<ServiceReference1.clsSerial>();
+                List<ServiceReference1.clsSerial> ListSerials = new List<ServiceReference1.clsSerial>();
                 foreach (var sr in Item.Serials.ToList())
                 {
-                    ListSerils.Add(new ServiceReference1.clsSerial { RecordID = Guid.NewGuid(), Serial = sr.ToString() });
+                    ListSerials.Add(new ServiceReference1.clsSerial { RecordID = Guid.NewGuid(), Serial = sr.ToString() });
                 }
 
                 ListOrderItem.Add(new ServiceReference1.clsOrdersItem
@@ -2536,7 +2536,7 @@ public class wsvc : System.Web.Services.WebService
                     width = Item.Width,
                     _ETypePrice = ServiceReference1.EnTypeReval.Standard,
                     mojoudiKala = 0,
-                    lstSerial = ListSerils,
+                    lstSerial = ListSerials,
                     piece = Item.Piece,
                     tedadBackup = 0,
                 });
@@ -2846,7 +2846,7 @@ public class wsvc : System.Web.Services.WebService
             }
         }
 
-        var whereclouse = ListOperator.Count == 0 ? "" : string.Join(" AND ", ListOperator.ToArray());
+        var whereClause = ListOperator.Count == 0 ? "" : string.Join(" AND ", ListOperator.ToArray());
 
         var ListOrderby = new List<string>();
         if (Orderbys != null)
@@ -2872,7 +2872,7 @@ public class wsvc : System.Web.Services.WebService
 
             sql = "SELECT * FROM  (SELECT TOP " + PageSize + " * FROM   (SELECT TOP " + (PageIndex * PageSize) +
                    " * FROM (" + query + ") AS TBLInner " +
-                   (whereclouse.Length > 0 ? " WHERE " + whereclouse : "") + " ORDER BY " + _order + ") AS T1  ORDER BY " + _orderdest + ") AS T2"
+                   (whereClause.Length > 0 ? " WHERE " + whereClause : "") + " ORDER BY " + _order + ") AS T1  ORDER BY " + _orderdest + ") AS T2"
                    + "  ORDER BY " + _order;
             return ResultQuery(_SyncCustomerBranch.Connection, sql, ListParameter);
         }
@@ -2882,7 +2882,7 @@ public class wsvc : System.Web.Services.WebService
                 " (  SELECT *, " +
                 " ROW_NUMBER() OVER (order by " + (orderby.Length == 0 ? "RecordNumber" : orderby) + ") AS 'RowNumber'" +
                 " FROM (SELECT 0 as RecordNumber,* FROM " +
-                " (SELECT * FROM (" + query + ") AS InTemp" + (whereclouse.Length > 0 ? " WHERE " + whereclouse : "") + ")" +
+                " (SELECT * FROM (" + query + ") AS InTemp" + (whereClause.Length > 0 ? " WHERE " + whereClause : "") + ")" +
                 " as view_temp) t  ) " +
                 " SELECT *  FROM myTable  WHERE RowNumber BETWEEN " + ((PageIndex - 1) * PageSize + 1) + " AND " + (PageIndex * PageSize) + " order by RowNumber ";
             return ResultQuery(_SyncCustomerBranch.Connection, sql, ListParameter);
@@ -2896,14 +2896,14 @@ public class wsvc : System.Web.Services.WebService
         {
             DataTable DtResult = new DataTable("Result");
 
-            string connetionString = string.Format("Data Source={0};Initial Catalog={1};Integrated Security=True", connection.IP, connection.DatabaseName);
+            string connectionString = string.Format("Data Source={0};Initial Catalog={1};Integrated Security=True", connection.IP, connection.DatabaseName);
             if (connection.PersistSecurity)
             {
-                connetionString = string.Format("Data Source={0};Initial Catalog={1};Persist Security Info=True;User ID={2};Password={3}",
+                connectionString = string.Format("Data Source={0};Initial Catalog={1};Persist Security Info=True;User ID={2};Password={3}",
                 connection.IP, connection.DatabaseName, connection.UserName, connection.Password);
             }
 
-            SqlConnection cnn = new SqlConnection(connetionString);
+            SqlConnection cnn = new SqlConnection(connectionString);
             var dataAdapter = new SqlDataAdapter(query, cnn);
             dataAdapter.SelectCommand.Parameters.AddRange(ListParameter.ToArray());
             dataAdapter.Fill(DtResult);
@@ -2927,13 +2927,13 @@ public class wsvc : System.Web.Services.WebService
                 select T).FirstOrDefault();
     }
 
-    private localhost.SyncReport GetSyncRport(Guid CustomerBranchID, Guid ReportID)
+    private localhost.SyncReport GetSyncReport(Guid CustomerBranchID, Guid ReportID)
     {
         localhost.SyncReport retVal = null;
-        var _localhost = GetSyncCustomerBranch(CustomerBranchID);
-        if (_localhost != null)
+        var _SyncCustomerBranch = GetSyncCustomerBranch(CustomerBranchID);
+        if (_SyncCustomerBranch != null)
         {
-            foreach (localhost.SyncReportGroup groups in _localhost.ListReportGroup)
+            foreach (localhost.SyncReportGroup groups in _SyncCustomerBranch.ListReportGroup)
             {
                 foreach (localhost.SyncReport Item in groups.ListReport)
                 {
