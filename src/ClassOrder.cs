@@ -74,4 +74,4 @@ public class ClassOrderItem
     public long ID_Level1 { get; set; }
     public long ID_Level2 { get; set; }
     public long ID_Level3 { get; set; }
-};
+}
